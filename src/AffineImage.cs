@@ -165,9 +165,9 @@ namespace ZenviNo
                     GetImage();
                     // Builds a rotation plus translation that maps the source point and angle
                     // (pointx, pointy, pointangle) onto the target point and angle (pointtx,
-                    // pointty, pointtangle). HALCON takes rows for y and columns for x here, so
-                    // the argument order must stay as is. Angles are in radians.
-                    HHomMat2D.VectorAngleToRigid(pointx, pointy, pointangle, pointtx, pointty, pointtangle);
+                    // pointty, pointtangle). HALCON takes rows for y and columns for x, so y is
+                    // passed before x. Angles are in radians.
+                    HHomMat2D.VectorAngleToRigid(pointy, pointx, pointangle, pointty, pointtx, pointtangle);
                     // "constant" interpolation and "false" for adapting the size keep the output
                     // the same size as the input. Pixels moved in from outside the image are
                     // filled with a constant. If no input image was linked, intputImage is null or
