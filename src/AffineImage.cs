@@ -79,7 +79,7 @@ namespace ZenviNo
                     DataType dataType1 = UI_AffineImage.Instance.linkControls2.DataType;
                     sender1 = unitCell.GeOutPutParamByName(Linkstring1, dataType1);
                     // The unboxing cast only succeeds when the linked output is boxed as a double.
-                    // A float or int throws, and the catch below reports it.
+                    // A float or int throws, and the catch below reports it and fails the run.
                     pointx = (double)sender1;
                 }
                 else
@@ -150,6 +150,7 @@ namespace ZenviNo
             catch
             {
                 UI_Out.M_instance.Output("获取对象失败", Color.Red);
+                throw;
             }
         }
         #endregion
@@ -172,6 +173,7 @@ namespace ZenviNo
                     // the same size as the input. Pixels moved in from outside the image are
                     // filled with a constant. If no input image was linked, intputImage is null or
                     // stale and the catch below returns false.
+                    hOutImage?.Dispose();
                     hOutImage = HHomMat2D.AffineTransImage(intputImage, "constant", "false");
 
 

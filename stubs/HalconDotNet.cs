@@ -10,7 +10,7 @@ namespace HalconDotNet
     /// <summary>
     /// 图像
     /// </summary>
-    public class HImage
+    public class HImage : IDisposable
     {
         public Bitmap Bitmap;
 
@@ -22,6 +22,11 @@ namespace HalconDotNet
         public HImage(string fileName)
         {
             Bitmap = new Bitmap(fileName);
+        }
+
+        public void Dispose()
+        {
+            Bitmap.Dispose();
         }
     }
 
@@ -76,9 +81,12 @@ namespace HalconDotNet
             SizeMode = PictureBoxSizeMode.Zoom;
         }
 
+        /// <summary>
+        /// Shows a copy, so the image may be disposed after it is shown.
+        /// </summary>
         public void HobjectToHimage(HImage image)
         {
-            Image = image.Bitmap;
+            Image = new Bitmap(image.Bitmap);
         }
 
         public void ClearWindow()

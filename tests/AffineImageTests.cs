@@ -58,10 +58,11 @@ public class AffineImageTests
     {
         string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "error.log");
         File.Delete(log);
+        Assert.True(step.ExeModule());
         step.Linkstring = "无";
         Assert.False(step.ExeModule());
         Assert.Contains("获取对象失败", UI_Out.M_instance.Text);
-        Assert.Contains("NullReferenceException", File.ReadAllText(log));
+        Assert.Contains("KeyNotFoundException", File.ReadAllText(log));
     }
 
     [Fact]
